@@ -23,8 +23,13 @@ start_database() {
         -f "$ROOT/db/schema.sql" -f "$ROOT/db/local.sql" >&2
 }
 
+# Builds a project quietly, showing the build's output only when it fails.
+build() {
+    dotnet build "$1" -c Release -nologo >/tmp/fenlara-build.log 2>&1 || { cat /tmp/fenlara-build.log >&2; return 1; }
+}
+
 start_port_server() {
-    dotnet build "$ROOT/stubs/PortServer" -c Release -v q -nologo -clp:ErrorsOnly -clp:NoSummary >&2
+    build "$ROOT/stubs/PortServer"
     rm -f "$PORT_PUBLIC_KEY"
     dotnet "$ROOT/stubs/PortServer/bin/Release/net10.0/PortServer.dll" --urls "$PORT_URL" \
         --AppKey "$PORT_KEY" --PublicKeyFile "$PORT_PUBLIC_KEY" >/tmp/fenlara-port.log 2>&1 &

@@ -1,5 +1,5 @@
 # Starts the example host with the database and the port office replacement; type one request JSON a line.
 source "$(dirname "$0")/env.sh"
-dotnet build "$ROOT/example" -c Release -v q -nologo -clp:ErrorsOnly -clp:NoSummary >&2
+build "$ROOT/example"
 echo "ready: one request JSON a line, Ctrl-D to stop" >&2
 dotnet "$ROOT/example/bin/Release/net10.0/Example.dll"

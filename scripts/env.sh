@@ -8,7 +8,7 @@ PORT_KEY=local-port-key
 PORT_PUBLIC_KEY=/tmp/fenlara/port_public.key
 
 start_database() {
-    if ! command -v pg_ctlcluster >/dev/null; then
+    if ! ls /usr/lib/postgresql/*/bin/postgres &>/dev/null; then
         apt-get update >&2 && DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql >&2
     fi
     read -r version cluster port _ < <(pg_lsclusters -h | head -n 1)

@@ -43,12 +43,12 @@ object Reply(string rec, string err, string inputId = null, string votes = null,
 // Refund and cancellation both end a live sale and so give its amount back.
 object EndSale(JsonNode order)
 {
-    string votes = (string)order?["VC_SALESVOTES"];
+    string votes = (string)order?["VC_SALESVOTES"], inputId = (string)order?["VC_INPUTID"];
     Sale sale = sales.FirstOrDefault(s => s.Number == votes);
-    if (sale == null) return Reply("0", "销售单号不存在", (string)order?["VC_INPUTID"], votes);
-    if (!sale.Live) return Reply("0", "销售单已退货或撤销", (string)order["VC_INPUTID"], votes);
+    if (sale == null) return Reply("0", "销售单号不存在", inputId, votes);
+    if (!sale.Live) return Reply("0", "销售单已退货或撤销", inputId, votes);
     sale.Live = false;
-    return Reply("1", null, (string)order["VC_INPUTID"], votes);
+    return Reply("1", null, inputId, votes);
 }
 
 object Trade(string type, JsonNode body)

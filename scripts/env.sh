@@ -3,7 +3,8 @@
 set -euo pipefail
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 # The port, key and public-key file must match the POS_INTERFACE row of db/local.sql.
-PORT_URL=http://127.0.0.1:5080
+PORT=5080
+PORT_URL=http://127.0.0.1:$PORT
 PORT_KEY=local-port-key
 PORT_PUBLIC_KEY=/tmp/fenlara/port_public.key
 
@@ -36,7 +37,7 @@ start_port_server() {
     PORT_PID=$!
     trap 'kill $PORT_PID 2>/dev/null || true' EXIT
     for _ in $(seq 60); do
-        if [ -s "$PORT_PUBLIC_KEY" ] && (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; then return 0; fi
+        if [ -s "$PORT_PUBLIC_KEY" ] && (exec 3<>/dev/tcp/127.0.0.1/$PORT) 2>/dev/null; then return 0; fi
         kill -0 $PORT_PID 2>/dev/null || break
         sleep 1
     done

@@ -72,7 +72,8 @@ object Trade(string type, JsonNode body)
             string visitor = (string)sale?["VC_VISITORSID"];
             if (string.IsNullOrEmpty(visitor)) return Reply("0", "证件号码为空");
             double amount = (double?)sale["N_TOTALPRICES"] ?? 0;
-            if (amount > Left(visitor)) return Reply("0", "额度不足，剩余额度" + Left(visitor), (string)sale["VC_INPUTID"]);
+            double left = Left(visitor);
+            if (amount > left) return Reply("0", "额度不足，剩余额度" + left, (string)sale["VC_INPUTID"]);
             string number = "SV" + DateTime.Now.ToString("yyyyMMdd") + (++lastNumber).ToString("D6");
             sales.Add(new Sale
             {
@@ -89,7 +90,8 @@ object Trade(string type, JsonNode body)
         case "SHCHGFLIGHT":
         {
             JsonNode change = body["SHCHGFLIGHT"];
-            var moved = sales.Where(s => s.Live && s.Visitor == (string)change?["VC_VISITORSID"] && s.Flight == (string)change["VC_OLDFLIGHTS"]).ToList();
+            string visitor = (string)change?["VC_VISITORSID"], oldFlight = (string)change?["VC_OLDFLIGHTS"];
+            var moved = sales.Where(s => s.Live && s.Visitor == visitor && s.Flight == oldFlight).ToList();
             if (moved.Count == 0) return Reply("0", "未找到该航班的销售记录", (string)change?["VC_INPUTID"]);
             foreach (Sale s in moved)
             {

@@ -6,9 +6,9 @@ namespace FenlaRa.Tests
 {
     public class SecureTests
     {
-        static R_Innner_Resp Leave(string idNumber, string depPort)
+        static R_Innner_Resp Leave(string idNumber, string depPort, string interfaceId = "1")
         {
-            return Pos.Call("QUERYLEAVECOMPLETE", new Query_LeaveCompleteRequest1 { idNumber = idNumber, flights = "7181", leaveDate = "2026-12-20", depPort = depPort });
+            return Pos.Call("QUERYLEAVECOMPLETE", new Query_LeaveCompleteRequest1 { idNumber = idNumber, flights = "7181", leaveDate = "2026-12-20", depPort = depPort }, interfaceId);
         }
 
         [Fact]
@@ -39,8 +39,7 @@ namespace FenlaRa.Tests
         [Fact]
         public void WrongAppKey_IsRefused()
         {
-            var res = Pos.Call("QUERYLEAVECOMPLETE", new Query_LeaveCompleteRequest1 { idNumber = "E12345678", flights = "7181", leaveDate = "2026-12-20", depPort = "1" },
-                Pos.AddInterface(902, null, "wrong-key"));
+            var res = Leave("E12345678", "1", Pos.AddInterface(902, null, "wrong-key"));
             Assert.Equal("-1", res.ReturnCode);
             Assert.Equal("E401 x-app-key错误", res.ReturnMsg);
         }

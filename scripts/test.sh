@@ -1,7 +1,8 @@
 # Builds and runs every test against PostgreSQL and the port office replacement.
+# A run that hangs ends after 15 minutes.
 source "$(dirname "$0")/env.sh"
 set +e
-dotnet test "$ROOT/tests/FenlaRa.Tests" 2>&1 | tee /tmp/fenlara-test.log
+dotnet test "$ROOT/tests/FenlaRa.Tests" -- RunConfiguration.TestSessionTimeout=900000 2>&1 | tee /tmp/fenlara-test.log
 status=${PIPESTATUS[0]}
 set -e
 # The plain closing line: "N passed, N failed".

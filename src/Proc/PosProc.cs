@@ -522,11 +522,11 @@ namespace FenlaRa.Proc
             }
             MsgInfo configMsg;
             // lx = -100 turns off the LX filter and content "" turns off the CONTENT filter, so
-            // this looks the port up by ID only; an empty depPort removes every filter and takes
-            // the first row by ID.
-            CommonService.Utils.Common.ConfigData.FREETAX_ConfigInfo depPort = PosDBProc.GetConfig_FREETAX(req.depPort, -100, "", out configMsg);
-            // A failed or empty port lookup is not an error; the flights then go out unchanged,
-            // and configMsg is ignored.
+            // this looks the port up by ID only; an empty depPort would remove every filter, so
+            // no port is looked up then.
+            CommonService.Utils.Common.ConfigData.FREETAX_ConfigInfo depPort = string.IsNullOrEmpty(req.depPort) ? null : PosDBProc.GetConfig_FREETAX(req.depPort, -100, "", out configMsg);
+            // A failed, empty or skipped port lookup is not an error; the flights then go out
+            // unchanged, and configMsg is ignored.
             if (depPort != null && !string.IsNullOrEmpty(depPort.content3))
             {
                 // Prefixes the flight string with the port's content3. For example, content3 "AB"

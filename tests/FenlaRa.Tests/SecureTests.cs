@@ -34,6 +34,8 @@ namespace FenlaRa.Tests
             Assert.Equal("1", ((Query_LeaveCompleteResponse)Leave("E12345678", "1").Data).leaveComplete);
             Assert.Equal("0", ((Query_LeaveCompleteResponse)Leave("E12345678", "3").Data).leaveComplete);
             Assert.Equal("0", ((Query_LeaveCompleteResponse)Leave("E99999999", "1").Data).leaveComplete);
+            // No port given: the flights go out without any port's prefix.
+            Assert.Equal("0", ((Query_LeaveCompleteResponse)Leave("E12345678", "").Data).leaveComplete);
         }
 
         [Fact]

@@ -55,9 +55,15 @@ namespace FenlaRa.Utils
 
                 request.AddParameter("application/json", data, RestSharp.ParameterType.RequestBody);
                 RestSharp.IRestResponse irestResponse = client.Execute(request);
+                // RestSharp records a transport failure or time-out instead of throwing it; it is
+                // thrown here so that it ends in the catch below.
+                if (irestResponse.ErrorException != null)
+                {
+                    throw irestResponse.ErrorException;
+                }
                 response = irestResponse.Content;
                 CommonService.LogHelper.InfoInterface("接口接收 ", "[" + url + "]数据:" + response);
-                // True only means no exception was thrown. The HTTP status is not checked.
+                // True means a reply was received. The HTTP status is not checked.
                 return true;
             }
             catch (Exception ex)

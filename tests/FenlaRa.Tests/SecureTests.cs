@@ -45,5 +45,13 @@ namespace FenlaRa.Tests
             Assert.Equal("-1", res.ReturnCode);
             Assert.Equal("E401 x-app-key错误", res.ReturnMsg);
         }
+
+        [Fact]
+        public void UnreachableRouter_IsAnError()
+        {
+            var res = Leave("E12345678", "1", Pos.AddInterface(903, "http://127.0.0.1:9", null));
+            Assert.Equal("-1", res.ReturnCode);
+            Assert.StartsWith("访问失败：", res.ReturnMsg);
+        }
     }
 }
